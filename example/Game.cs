@@ -100,8 +100,8 @@ public class Game
     // Moves each body, then tells both sides of each pair of boxes that begin to overlap.
     private void Step() {
         List<GameObject> active = objects.Where(o => o.activeSelf).ToList();
-        foreach (GameObject o in active.Where(o => o.GetComponent<Rigidbody>() != null)) {
-            o.transform.position += o.GetComponent<Rigidbody>().velocity * Time.deltaTime;
+        foreach (Rigidbody rb in active.Select(o => o.GetComponent<Rigidbody>()).Where(rb => rb != null)) {
+            rb.transform.position += rb.velocity * Time.deltaTime;
         }
 
         Collider[] colliders = active.Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToArray();
