@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: only the members that src/ and the host call. No rendering;
 // physics is a velocity that forces change (mass 1), moved by the host.
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using N = System.Numerics;
 
@@ -92,9 +93,9 @@ namespace UnityEngine
 
         // Calls the method of that name, private ones included, on each script of this object.
         public void SendMessage(string methodName, object value = null) {
-            foreach (Component c in components.ToArray()) {
+            foreach (MonoBehaviour c in components.OfType<MonoBehaviour>().ToArray()) {
                 MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (c is MonoBehaviour && m != null) {
+                if (m != null) {
                     m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value });
                 }
             }
