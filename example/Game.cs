@@ -11,15 +11,14 @@ public class Game
     public readonly List<GameObject> objects = new List<GameObject>();
     public readonly GameObject player, mainCamera, bullet;
     public readonly Text countText, winText, timeText;
-    private int frame;
     private HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
     public Game() {
-        countText = new GameObject("Count Text").AddComponent<Text>();
-        winText = new GameObject("Win Text").AddComponent<Text>();
-        timeText = new GameObject("Time Text").AddComponent<Text>();
+        countText = new GameObject().AddComponent<Text>();
+        winText = new GameObject().AddComponent<Text>();
+        timeText = new GameObject().AddComponent<Text>();
 
-        player = Make("Player", "Player", 0, 0);
+        player = Make("Player", 0, 0);
         player.AddComponent<Rigidbody>();
         player.AddComponent<Renderer>();
         player.AddComponent<Collider>();
@@ -30,11 +29,10 @@ public class Game
         controller.winText = winText;
         controller.timeText = timeText;
 
-        mainCamera = Make("Main Camera", "MainCamera", 0, -2);
-        mainCamera.transform.position.y = 1.5f;
+        mainCamera = Make("MainCamera", 0, -2);
         mainCamera.AddComponent<CameraController>().player = player;
 
-        bullet = Make("Bullet", "Untagged", 0, 1);
+        bullet = Make("Untagged", 0, 1);
         bullet.AddComponent<Rigidbody>();
         bullet.AddComponent<Renderer>();
         bullet.AddComponent<Collider>().size = new Vector3(0.3f, 0.3f, 0.3f);
@@ -44,7 +42,7 @@ public class Game
 
         // Twelve pick-ups on a grid, none in line with the player's start.
         for (int i = 0; i < 12; i++) {
-            GameObject pickUp = Make("Pick Up", "Pick Up", (i % 4 - 1.5f) * 4, (i / 4 - 1) * 6);
+            GameObject pickUp = Make("Pick Up", (i % 4 - 1.5f) * 4, (i / 4 - 1) * 6);
             pickUp.AddComponent<Rigidbody>();
             pickUp.AddComponent<Collider>();
             pickUp.AddComponent<Rotator>();
@@ -52,14 +50,14 @@ public class Game
 
         // Walls along the edges of the 20 x 20 field.
         foreach ((float x, float z) in new[] { (10f, 0f), (-10f, 0f), (0f, 10f), (0f, -10f) }) {
-            Make("Wall", "Wall", x, z).AddComponent<Collider>().size = new Vector3(z == 0 ? 1 : 20, 2, x == 0 ? 1 : 20);
+            Make("Wall", x, z).AddComponent<Collider>().size = new Vector3(z == 0 ? 1 : 20, 2, x == 0 ? 1 : 20);
         }
 
         Send("Start");
     }
 
-    private GameObject Make(string name, string tag, float x, float z) {
-        GameObject o = new GameObject(name) { tag = tag };
+    private GameObject Make(string tag, float x, float z) {
+        GameObject o = new GameObject { tag = tag };
         o.transform.position = new Vector3(x, 0.5f, z);
         objects.Add(o);
         return o;
@@ -92,7 +90,7 @@ public class Game
         Step();
         Send("Update");
         Send("LateUpdate");
-        return $"{++frame} player {player.transform.position} camera {mainCamera.transform.position} bullet {bullet.transform.position} "
+        return $"player {player.transform.position} camera {mainCamera.transform.position} bullet {bullet.transform.position} "
             + $"{(bullet.GetComponent<Renderer>().enabled ? "shown" : "hidden")} cursor {(Cursor.visible ? "shown" : "hidden")} "
             + $"{Cursor.lockState} | {countText.text} | {timeText.text} | {winText.text}";
     }

@@ -69,13 +69,12 @@ namespace UnityEngine
 
     public class GameObject
     {
-        public string name, tag = "Untagged";
+        public string tag = "Untagged";
         public bool activeSelf = true;
         public readonly Transform transform;
         private readonly List<Component> components = new List<Component>();
 
-        public GameObject(string name) {
-            this.name = name;
+        public GameObject() {
             transform = AddComponent<Transform>();
         }
 

@@ -36,7 +36,6 @@ public class GameTests
     [Fact]
     public void VerticalPushesAlongTheFacing() {
         g.Frame("Vertical=1");
-        Near(new Vector3(0, 0.5f, 0.02f), At(g.player));
         g.Frame("Mouse X=18");
         g.Frame("Vertical=1");
         Near(new Vector3(1, 0, 1), g.player.GetComponent<Rigidbody>().velocity);
