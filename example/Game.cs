@@ -71,7 +71,8 @@ public class Game
     }
 
     // Name=value sets an axis, Mouse0 presses the left button, any other item is a key pressed down.
-    public string Frame(string line) {
+    // A fast frame runs no physics step.
+    public string Frame(string line, bool physics = true) {
         Input.axes.Clear();
         Input.keysDown.Clear();
         Input.mouse0Down = false;
@@ -86,8 +87,10 @@ public class Game
             }
         }
 
-        Send("FixedUpdate");
-        Step();
+        if (physics) {
+            Send("FixedUpdate");
+            Step();
+        }
         Send("Update");
         Send("LateUpdate");
         return $"player {player.transform.position} camera {mainCamera.transform.position} bullet {bullet.transform.position} "

@@ -19,6 +19,8 @@ public class BulletController : MonoBehaviour
 
     private bool isShot;    // Shot bullet
 
+    private bool clicked;   // Mouse press kept for the physics step
+
     // Start is called before the first frame update
     // Rigidody and PlayeController referation 
     // Bullet transform
@@ -34,12 +36,17 @@ public class BulletController : MonoBehaviour
         rend.enabled = false;
     }
     
+    // A press lasts one rendered frame, which may run no physics step, so it is kept.
+    void Update() {
+        clicked |= Input.GetMouseButtonDown(0);
+    }
+
     // Update is called once per frame
     // Shot forward
     // user input Jump or Left Mouse Button 
     void FixedUpdate() {
-        // Only a full Jump axis value of 1 fires, or a mouse press seen during this physics step.
-        if (Input.GetAxis ("Jump") == 1 || Input.GetMouseButtonDown(0)) {
+        // Only a full Jump axis value of 1 fires, or a mouse press kept by Update.
+        if (Input.GetAxis ("Jump") == 1 || clicked) {
             // One force per shot; holding the button adds no more thrust until ResetBullet clears
             // isShot.
             if(!isShot) {
@@ -48,6 +55,7 @@ public class BulletController : MonoBehaviour
                 rb.AddRelativeForce (Vector3.forward * thrust);
             }
         }
+        clicked = false;
     }
 
     // Bullet play with objects 

@@ -101,7 +101,8 @@ public class GameTests
             wall.SetActive(false);
         }
         g.Frame("Mouse X=18");
-        g.Frame("Mouse0");
+        g.Frame("Mouse0", false);
+        g.Frame("");
         Near(new Vector3(20, 0, 0), rb.velocity);
         Run(26);
         Assert.False(Shown(g.bullet));
