@@ -30,7 +30,7 @@ public class BulletController : MonoBehaviour
         // one shared count.
         counter = player.GetComponent<PlayerController>();
         // Offset is taken once at Start and reapplied while the bullet waits to be fired.
-        positionOffset = transform.position - player.transform.position;
+        positionOffset = Quaternion.Inverse(player.transform.rotation) * (transform.position - player.transform.position);
         isShot = false;
         rend = GetComponent<Renderer>();
         rend.enabled = false;
@@ -79,7 +79,7 @@ public class BulletController : MonoBehaviour
         if(!isShot) {
             // While unfired, the bullet rides with the player, so each shot starts from the
             // captured offset.
-            transform.position = player.transform.position + positionOffset;
+            transform.position = player.transform.position + player.transform.rotation * positionOffset;
             transform.rotation = player.transform.rotation;
         }
 

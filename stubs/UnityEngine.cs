@@ -29,6 +29,8 @@ namespace UnityEngine
     {
         internal N.Quaternion q;
 
+        public static Quaternion Inverse(Quaternion a) => new Quaternion { q = N.Quaternion.Inverse(a.q) };
+
         public static Vector3 operator *(Quaternion a, Vector3 v) {
             N.Vector3 r = N.Vector3.Transform(new N.Vector3(v.x, v.y, v.z), a.q);
             return new Vector3(r.X, r.Y, r.Z);

@@ -106,7 +106,7 @@ public class GameTests
         Near(new Vector3(20, 0, 0), rb.velocity);
         Run(26);
         Assert.False(Shown(g.bullet));
-        Near(At(g.player) + Vector3.forward, At(g.bullet));
+        Near(At(g.player) + g.player.transform.rotation * Vector3.forward, At(g.bullet));
     }
 
     [Fact]
