@@ -83,10 +83,8 @@ public class BulletController : MonoBehaviour
             transform.rotation = player.transform.rotation;
         }
 
-        Vector3 vec = transform.position;
-
         // Leaving the 10-unit square on x or z also resets, even without touching a Wall.
-        if(Mathf.Abs(vec.x) > 10 || Mathf.Abs(transform.position.z) > 10) {
+        if(Mathf.Abs(transform.position.x) > 10 || Mathf.Abs(transform.position.z) > 10) {
             ResetBullet();
         }
     }

@@ -31,10 +31,9 @@ public class Rotator : MonoBehaviour
     // If object is outside of playing field, the reverse velocity is added to force object inside playing field
     // Controller for towers or Pick Ups
     void LateUpdate() {
-        Vector3 vec = transform.position;
         // Past 9 on either side, the velocity is cleared and the direction flips with a stronger
         // push back inward.
-        if(vec.z > 9) {
+        if(transform.position.z > 9) {
             rb.velocity = Vector3.zero;
             goingPositive = false;
             rb.AddForce(Vector3.back * 10);
